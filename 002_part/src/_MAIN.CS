@@ -186,18 +186,22 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public extern static uint cv_set_radio_present(uint p0, byte p1);
 
+    [DllImport("cv")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public extern static uint cv_enable_wbdi(uint p0, byte p1);
 
+    [DllImport("cv")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public extern static uint cv_enable_fingerprint(uint p0, byte p1);
 
+    [DllImport("cv")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public extern static uint cv_enable_radio(uint p0, byte p1);
 
+    [DllImport("cv")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public extern static uint cv_enable_smartcard(uint p0, byte p1);
@@ -206,14 +210,17 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public extern static unsafe uint cv_diag_grp_test(uint p0, uint p1, td_cv_diag_cmd_grp_status* p2);
 
+    [DllImport("cv")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public extern static unsafe uint cv_get_status(uint p0, uint p1, void* p2);
 
+    [DllImport("cv")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public extern static uint cv_close(uint p0);
 
+    [DllImport("cv")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public extern static unsafe uint cv_open(uint p0, td_cv_app_id* p1, td_cv_user_id* p2, td_cv_obj_value_passphrase* p3, uint* p4);
@@ -237,6 +244,7 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public extern static void BIP_SetVersion(td_cv_version p0);
 
+    [DllImport("cv")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public extern static unsafe uint cv_get_ush_ver(uint p0, uint p1, byte* p2);
