@@ -10,7 +10,6 @@
  */
 #include <stdio.h>
 #include <stdlib.h>
-#include <string.h>
 #include <sys/stat.h>
 
 typedef unsigned int cv_status;
@@ -28,12 +27,18 @@ typedef unsigned int cv_status;
 static unsigned int open_handles[CV_MAX_SESSIONS];
 static unsigned int next_handle = 1;
 
-static int is_open(unsigned int handle)
+/* The slot that holds an open handle, or NULL; with handle 0, a free slot. */
+static unsigned int *find_slot(unsigned int handle)
 {
     for (int i = 0; i < CV_MAX_SESSIONS; i++)
-        if (handle != 0 && open_handles[i] == handle)
-            return 1;
-    return 0;
+        if (open_handles[i] == handle)
+            return &open_handles[i];
+    return NULL;
+}
+
+static int is_open(unsigned int handle)
+{
+    return handle != 0 && find_slot(handle) != NULL;
 }
 
 static int device_path(const char *name, char *path, size_t size)
@@ -82,29 +87,20 @@ cv_status cv_open(unsigned int flags, void *app_id, void *user_id, void *passphr
     (void)flags; (void)app_id; (void)user_id; (void)passphrase;
     if (dir == NULL || stat(dir, &info) != 0 || !S_ISDIR(info.st_mode))
         return CV_NO_DEVICE;
-    for (int i = 0; i < CV_MAX_SESSIONS; i++)
-    {
-        if (open_handles[i] == 0)
-        {
-            open_handles[i] = next_handle++;
-            *handle = open_handles[i];
-            return CV_SUCCESS;
-        }
-    }
-    return CV_FAILURE;
+    unsigned int *slot = find_slot(0);
+    if (slot == NULL)
+        return CV_FAILURE;
+    *slot = next_handle++;
+    *handle = *slot;
+    return CV_SUCCESS;
 }
 
 cv_status cv_close(unsigned int handle)
 {
-    for (int i = 0; i < CV_MAX_SESSIONS; i++)
-    {
-        if (handle != 0 && open_handles[i] == handle)
-        {
-            open_handles[i] = 0;
-            return CV_SUCCESS;
-        }
-    }
-    return CV_INVALID_HANDLE;
+    if (!is_open(handle))
+        return CV_INVALID_HANDLE;
+    *find_slot(handle) = 0;
+    return CV_SUCCESS;
 }
 
 cv_status cv_enable_smartcard(unsigned int handle, unsigned char on) { return write_flag(handle, "smartcard", on); }

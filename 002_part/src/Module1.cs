@@ -26,7 +26,7 @@ internal partial class Module1
     internal static int Main(string[] args)
     {
         var silent = false;
-        string action = null;
+        bool? enable = null;
         foreach (var arg in args)
         {
             switch (arg)
@@ -38,28 +38,30 @@ internal partial class Module1
                     silent = true;
                     break;
                 case "-en":
+                    enable = true;
+                    break;
                 case "-dis":
-                    action = arg;
+                    enable = false;
                     break;
                 default:
                     Usage();
                     return 1;
             }
         }
-        if (action == null)
+        if (enable == null)
         {
             Usage();
             return 1;
         }
 
-        var name = action == "-en" ? "enable" : "disable";
+        var name = enable.Value ? "enable" : "disable";
         if (!TryOpenSession())
         {
             if (!silent)
                 Console.WriteLine("ushwbf: failed to open a USH session, error 0x{0:X}", GetUshReturnCode());
             return 1;
         }
-        var done = action == "-en" ? EnableFeatures(0x400) : DisableFeatures(0x400);
+        var done = enable.Value ? EnableFeatures(0x400) : DisableFeatures(0x400);
         CloseActiveSession();
         if (!silent)
         {
