@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using USHProvider;
@@ -39,7 +40,7 @@ public class ProviderTests : IDisposable
                 "USH_AT_FP5_VER:00050607", "USH_HID_VER:0102000A", "USH_DP_VER_LOWER:00030004",
                 "USH_DP_VER:1", "USH_DP_VER_UPPER:00010002", "USH_SYS_ID:5", ""),
             string.Join("\n",
-                "USH_PRESENT:True", "USH_MODE:007", "RFID_PRESENT:true", "RFID_LOCKED:True", "RFID_ENABLED:1",
+                "USH_PRESENT:True", "USH_MODE:007:1", "RFID_PRESENT:true", "RFID_LOCKED:True", "RFID_ENABLED:1",
                 "SC_PRESENT:True", "SC_ENABLED:False", "FP_PRESENT:True", "FP_ENABLED:True",
                 "FP_VENDOR:0483", "FP_DEVID:0000", ""),
             "1");
@@ -54,7 +55,7 @@ public class ProviderTests : IDisposable
                 p.Authentec2550LibVer, p.Authentec2660LibVer, p.Authentec1660LibVer, p.HIDLibVer, p.DigitalPersonaLibVer,
                 p.USHOnModule });
         Assert.Equal(
-            new object[] { true, "7", false, true, false, true, false, true, true, "483", "0", true },
+            new object[] { true, "7:1", false, true, false, true, false, true, true, "483", "0", true },
             new object[] { p.USHPresent, p.USHMode, p.CLSCPresent, p.CLSCLocked, p.CLSCEnabled, p.SCPresent,
                 p.SCEnabled, p.FPPresent, p.FPEnabled, p.FPVendor, p.FPDevID, p.TPMPresent });
     }
@@ -87,7 +88,10 @@ public class ProviderTests : IDisposable
 
         var instances = CVVersionsProvider.Enumerate().Cast<CVVersionsProvider>()
             .Select(v => v.Name + "=" + v.Value).ToArray();
+        var listeners = Trace.Listeners.Count;
+        CVVersionsProvider.Enumerate().Cast<object>().ToArray();
 
-        Assert.Equal(new[] { "USH_CV_VER=0102030A", "A=B", "NOCOLON=not initialized", "=X" }, instances);
+        Assert.Equal(new[] { "USH_CV_VER=0102030A", "A=B:C", "NOCOLON=not initialized", "=X" }, instances);
+        Assert.Equal(listeners, Trace.Listeners.Count);
     }
 }

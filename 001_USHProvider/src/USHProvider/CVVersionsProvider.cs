@@ -63,9 +63,9 @@ namespace USHProvider
                 {
                     if (m_oProperty.Length > 0)
                     {
-                        String[] m_entries = m_oProperty.Split(new Char[] {':'});
-                        // Takes only the second field: "A:B:C" yields "B" and drops ":C". A line
-                        // without a colon throws here and the catch keeps "not initialized".
+                        String[] m_entries = m_oProperty.Split(new Char[] {':'}, 2);
+                        // Takes all after the first colon: "A:B:C" yields "B:C". A line without a
+                        // colon throws here and the catch keeps "not initialized".
                         m_probeValue = m_entries[1];
                     }
                 }
@@ -101,7 +101,10 @@ namespace USHProvider
         /// </summary>
 		[ManagementEnumerator] public static IEnumerable Enumerate()
         {
-            Trace.Listeners.Add(new TextWriterTraceListener(System.Console.Out));
+            if (Trace.Listeners["CVVersions"] == null)
+            {
+                Trace.Listeners.Add(new TextWriterTraceListener(System.Console.Out, "CVVersions"));
+            }
             Trace.AutoFlush = true;
             Trace.WriteLine("Entering Enumerate");
             // Emits one instance per non-empty line: version lines first, then device status

@@ -82,7 +82,7 @@ namespace USHProvider
             // USH_HID_VER, USH_DP_VER, USH_VALIDITY_FP3_VER, USH_FP_VALIDITY_5111_VER
             foreach (var entries in buffer.Split(new Char[] { '\n' }))
             {
-                each_line = entries.Split(new Char[] { ':' });
+                each_line = entries.Split(new Char[] { ':' }, 2);
                 if (each_line[0].Length > 0)
                 {
                     // A string argument ignores the D10 format, so this is only the value with
@@ -255,7 +255,7 @@ namespace USHProvider
             buffer = API.device_status;
             foreach (var entries in buffer.Split(new Char[] { '\n' }))
             {
-                each_line = entries.Split(new Char[] { ':' });
+                each_line = entries.Split(new Char[] { ':' }, 2);
                 if (each_line[0].Length > 0)
                 {
                     // The same zero-trimming applies here. Flags compare against "True" exactly
