@@ -6,8 +6,6 @@ using System.Runtime.ConstrainedExecution;
 using System.Runtime.InteropServices;
 using System.Security;
 using System.Diagnostics;
-using System.Drawing.Imaging;
-using System.Windows.Forms;
 using CrtSupport;
 
 
