@@ -25,9 +25,9 @@ namespace USH_Managed
             uint present = 0;
             if (!Module1.TryOpenSession())
                 return false;
-            var num = Module1.cv_get_status(Module1.GetActiveHandle(), 1, &present);
+            var status = Module1.cv_get_status(Module1.GetActiveHandle(), 1, &present);
             Module1.CloseActiveSession();
-            return (int)num == 0 && present != 0;
+            return status == 0 && present != 0;
         }
 
         static unsafe string ReadText(bool version)
@@ -36,11 +36,11 @@ namespace USH_Managed
             if (!Module1.TryOpenSession())
                 return string.Empty;
             var handle = Module1.GetActiveHandle();
-            var num = version
+            var status = version
                 ? Module1.cv_get_ush_ver(handle, StatusTextSize, buffer)
                 : Module1.cv_get_status(handle, 0, buffer);
             Module1.CloseActiveSession();
-            return (int)num == 0 ? new string((sbyte*)buffer) : string.Empty;
+            return status == 0 ? new string((sbyte*)buffer) : string.Empty;
         }
     }
 }

@@ -12,10 +12,10 @@ internal partial class Module1
         var userId = new td_cv_user_id();
         var passphrase = new td_cv_obj_value_passphrase();
         uint handle = 0;
-        var num = cv_open(flag ? 1U : 0U, &appId, &userId, &passphrase, &handle);
-        if ((int)num == 0)
+        var status = cv_open(flag ? 1U : 0U, &appId, &userId, &passphrase, &handle);
+        if (status == 0)
             gCvHandle = handle;
-        return num;
+        return status;
     }
 
     internal static uint GetActiveHandle()

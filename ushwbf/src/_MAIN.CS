@@ -311,7 +311,7 @@ internal partial class Module1
 
     internal static unsafe int KeepAliveCallback(void* cookie)
     {
-        GC.KeepAlive((object)int.MaxValue);
+        GC.KeepAlive(int.MaxValue);
         return 0;
     }
 
@@ -402,7 +402,7 @@ internal partial class Module1
         {
             var flag = Interlocked.Decrement(ref domainRefCount) == 0;
             _app_exit_callback();
-            if ((byte)(flag ? 1 : 0) != 0)
+            if (flag)
                 UninitializeProcess();
         }
     }
@@ -449,18 +449,17 @@ internal partial class Module1
             }
             DoLoadModule(e);
         }
-        catch (Exception ex1)
+        catch (Exception ex)
         {
-            var obj0 = ex1;
             if (flag)
-                CleanupAfterFailure(e, obj0);
-            ThrowModuleLoadException(GetStringRoot((StringRoot*)e), obj0);
+                CleanupAfterFailure(e, ex);
+            ThrowModuleLoadException(GetStringRoot((StringRoot*)e), ex);
         }
         catch
         {
             if (flag)
                 CleanupAfterFailure(e, null);
-            ThrowModuleLoadException(GetStringRoot((StringRoot*)e), (Exception)null);
+            ThrowModuleLoadException(GetStringRoot((StringRoot*)e), null);
         }
     }
 
@@ -478,9 +477,8 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static unsafe StringRoot* AllocStringRoot(StringRoot* e)
     {
-        var length = (IntPtr)GCHandle.Alloc(null);
-        long* numPtr = (long*)e;
-        *numPtr = length.ToInt64();
+        var handle = (IntPtr)GCHandle.Alloc(null);
+        *(long*)e = handle.ToInt64();
         return e;
     }
 
@@ -496,9 +494,9 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static unsafe StringRoot* SetStringRoot(StringRoot* e, string t)
     {
-        var pointer1 = new IntPtr(*(long*)e);
-        var pointer2 = (GCHandle)pointer1;
-        pointer2.Target = (object)t;
+        var pointer = new IntPtr(*(long*)e);
+        var handle = (GCHandle)pointer;
+        handle.Target = t;
         return e;
     }
 
@@ -512,7 +510,7 @@ internal partial class Module1
     internal static unsafe ValueType GetLockHandle()
     {
         if (lockHandle != null)
-            return (ValueType)GCHandle.FromIntPtr(new IntPtr(lockHandle));
+            return GCHandle.FromIntPtr(new IntPtr(lockHandle));
         return null;
     }
 
@@ -610,16 +608,13 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static unsafe int _initatexit_m()
     {
-        var byvalue = true;
         var num1 = 0;
-        if (AddLockRefAndCheck() == byvalue)
+        if (AddLockRefAndCheck())
         {
-            var num2 = (delegate*<void>*)_encode_pointer(Marshal.AllocHGlobal(256).ToPointer());
-            onexitBeginM = num2;
+            onexitBeginM = (delegate*<void>*)_encode_pointer(Marshal.AllocHGlobal(256).ToPointer());
             onexitEndM = onexitBeginM;
             exitListSizeM = 32UL;
-            var num3 = 1;
-            num1 = num3;
+            num1 = 1;
         }
         return num1;
     }
@@ -627,12 +622,11 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static unsafe int _initatexit_app_domain()
     {
-        var byvalue = true;
-        if (AddLockRefAndCheck() == byvalue)
+        if (AddLockRefAndCheck())
         {
-            var num = (delegate*<void>*)_encode_pointer(Marshal.AllocHGlobal(256).ToPointer());
-            __onexitbegin_app_domain = num;
-            __onexitend_app_domain = num;
+            var list = (delegate*<void>*)_encode_pointer(Marshal.AllocHGlobal(256).ToPointer());
+            __onexitbegin_app_domain = list;
+            __onexitend_app_domain = list;
             __exit_list_size_app_domain = 32UL;
         }
         return 1;
@@ -653,58 +647,53 @@ internal partial class Module1
 
     internal static double DiffTime(long _Time1, long _Time2)
     {
-        var num = _difftime64(_Time1, _Time2);
-        return num;
+        return _difftime64(_Time1, _Time2);
     }
 
     internal static unsafe long GetTime(long* _Time)
     {
-        var num = _time64(_Time);
-        return num;
+        return _time64(_Time);
     }
 
     internal static uint GetUshReturnCode()
     {
-        var num = gUshReturnCode;
-        return num;
+        return gUshReturnCode;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool TryOpenSession()
     {
-        var num = OpenCvSession(true);
-        gUshReturnCode = num;
-        return (int)num == 0 || (int)num == 80;
+        var status = OpenCvSession(true);
+        gUshReturnCode = status;
+        return status == 0 || status == 80;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool CloseActiveSession()
     {
-        var byvalue = false;
-        var num = GetActiveHandle();
-        if ((int)num != 0)
+        var closed = false;
+        var handle = GetActiveHandle();
+        if (handle != 0)
         {
-            CloseSession(num);
-            byvalue = true;
+            CloseSession(handle);
+            closed = true;
         }
-        return byvalue;
+        return closed;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool OpenSessionFailed()
     {
-        var byvalue = false;
-        var num = OpenCvSession(false);
-        gUshReturnCode = num;
-        if ((int)num != 0)
+        var status = OpenCvSession(false);
+        gUshReturnCode = status;
+        if (status != 0)
             return true;
-        return byvalue;
+        return false;
     }
 
     internal static uint CloseSession(uint cvhandle)
     {
-        var num = (int)cvhandle != 0 ? (int)cv_close(cvhandle) : (int)cv_close(gCvHandle);
-        return (uint)num;
+        return cvhandle != 0 ? cv_close(cvhandle) : cv_close(gCvHandle);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -712,32 +701,32 @@ internal partial class Module1
     {
         var handle = gCvHandle;
         var flag = true;
-        if (((long)enableMsk & 2L) != 0L)
+        if ((enableMsk & 2) != 0)
         {
-            var x = cv_enable_smartcard(handle, 1);
-            gUshReturnCode = x;
-            if ((int)x != 0)
+            var status = cv_enable_smartcard(handle, 1);
+            gUshReturnCode = status;
+            if (status != 0)
                 flag = false;
         }
-        if (((long)enableMsk & 1L) != 0L)
+        if ((enableMsk & 1) != 0)
         {
-            var x = cv_enable_radio(handle, 1);
-            gUshReturnCode = x;
-            if ((int)x != 0)
+            var status = cv_enable_radio(handle, 1);
+            gUshReturnCode = status;
+            if (status != 0)
                 flag = false;
         }
-        if (((long)enableMsk & 4L) != 0L)
+        if ((enableMsk & 4) != 0)
         {
-            var x = cv_enable_fingerprint(handle, 1);
-            gUshReturnCode = x;
-            if ((int)x != 0)
+            var status = cv_enable_fingerprint(handle, 1);
+            gUshReturnCode = status;
+            if (status != 0)
                 flag = false;
         }
-        if (((long)enableMsk & 1024L) != 0L)
+        if ((enableMsk & 0x400) != 0)
         {
-            var x = cv_enable_wbdi(handle, 1);
-            gUshReturnCode = x;
-            if ((int)x != 0)
+            var status = cv_enable_wbdi(handle, 1);
+            gUshReturnCode = status;
+            if (status != 0)
                 flag = false;
         }
         return flag;
@@ -748,32 +737,32 @@ internal partial class Module1
     {
         var handle = gCvHandle;
         var flag = true;
-        if (((long)disableMsk & 2L) != 0L)
+        if ((disableMsk & 2) != 0)
         {
-            var num2 = cv_enable_smartcard(handle, 0);
-            gUshReturnCode = num2;
-            if ((int)num2 != 0)
+            var status = cv_enable_smartcard(handle, 0);
+            gUshReturnCode = status;
+            if (status != 0)
                 flag = false;
         }
-        if (((long)disableMsk & 1L) != 0L)
+        if ((disableMsk & 1) != 0)
         {
-            var num2 = cv_enable_radio(handle, 0);
-            gUshReturnCode = num2;
-            if ((int)num2 != 0)
+            var status = cv_enable_radio(handle, 0);
+            gUshReturnCode = status;
+            if (status != 0)
                 flag = false;
         }
-        if (((long)disableMsk & 4L) != 0L)
+        if ((disableMsk & 4) != 0)
         {
-            var num2 = cv_enable_fingerprint(handle, 0);
-            gUshReturnCode = num2;
-            if ((int)num2 != 0)
+            var status = cv_enable_fingerprint(handle, 0);
+            gUshReturnCode = status;
+            if (status != 0)
                 flag = false;
         }
-        if (((long)disableMsk & 1024L) != 0L)
+        if ((disableMsk & 0x400) != 0)
         {
-            var num2 = cv_enable_wbdi(handle, 0);
-            gUshReturnCode = num2;
-            if ((int)num2 != 0)
+            var status = cv_enable_wbdi(handle, 0);
+            gUshReturnCode = status;
+            if (status != 0)
                 flag = false;
         }
         return flag;
@@ -784,12 +773,11 @@ internal partial class Module1
     {
         var handle = gCvHandle;
         var flag1 = true;
-        var num2 = cv_set_radio_present(handle, (byte)present);
-        gUshReturnCode = num2;
-        if ((int)num2 != 0)
+        var status = cv_set_radio_present(handle, (byte)present);
+        gUshReturnCode = status;
+        if (status != 0)
             flag1 = false;
-        var flag2 = flag1;
-        return flag2;
+        return flag1;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -797,14 +785,14 @@ internal partial class Module1
     {
         var handle = gCvHandle;
         var flag = true;
-        if ((int)cv_set_cv_only_radio_mode(handle, (byte)onlyRadioMode) != 0)
+        if (cv_set_cv_only_radio_mode(handle, (byte)onlyRadioMode) != 0)
             flag = false;
         return flag;
     }
 
     internal static int RebootToUsh()
     {
-        switch ((int)cv_reboot_to_ush())
+        switch (cv_reboot_to_ush())
         {
             case 115:
                 return 4;
