@@ -239,7 +239,7 @@ namespace USHProvider
                             // Only bit 0 is used, and the value must be decimal. For example, 5
                             // sets USHOnModule and 4 does not.
                             m_build = Convert.ToInt32(each_line[1]);
-                            prop.USHOnModule = ((m_build & 0x01) == 0x01) ? true : false;
+                            prop.USHOnModule = (m_build & 0x01) == 0x01;
                             break;
                         default:
                             break;
